@@ -33,6 +33,7 @@ public class JobTests : GameTest
         Assert.Equal(0.3f, Audio("SFX").volume);
         Assert.Equal(0.6f, PlayerPrefs.GetFloat("PREFS_BGM_VOL"));
         Assert.Equal(0.6f, Audio("BGM").volume);
+        Assert.Equal("Button", Audio("SFX").clip.name);
         Assert.Equal(Color.green, Colour("TiltButton"));
         Assert.Equal(Color.white, Colour("TouchButton"));
         Run("tap OnSettingsCloseButtonClicked", "tap OnCreditsButtonClicked", "wait 2");
@@ -119,6 +120,7 @@ public class JobTests : GameTest
         Home();
         Run("tap LoadGarage 1", "wait 2.1", "tap OnNextButtonClicked", "tap OnLevelSelected 1", "wait 2.1");
         Assert.True(Shown("PanelControl"));
+        Assert.False(Shown("PanelGame"));
         Run("tap OnCloseControlPanel", "wait 1");
         Assert.Equal("Find the destination and\nunload the truck within 3 mins.", Text("Message"));
         Run("tap OnCloseMessagePanel", "drive ParkingArea", "wait 2.9");
@@ -162,6 +164,7 @@ public class JobTests : GameTest
     [Fact]
     public void LevelFailsWithTimeOverOrDamagedByWaterOrByGoodsHittingTheGround()
     {
+        Home();
         Level("ORA_SceneLevel1");
         Run("wait 89");
         Assert.False(Shown("PanelResultFailure"));
@@ -171,6 +174,7 @@ public class JobTests : GameTest
         Level("ORA_SceneLevel1");
         Run("drive Water", "wait 0.1");
         Assert.Equal("DAMAGED", Text("FailureMsg"));
+        Assert.Equal("Crash", Audio("SFX").clip.name);
         Level("ORA_SceneLevel1");
         Run("drive ParkingArea", "wait 4", "hit Box1", "wait 0.1");
         Assert.False(Shown("PanelResultFailure"));
