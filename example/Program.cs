@@ -20,7 +20,11 @@ public static class Game
         Host.SetPrefsFile(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "driving-game", "prefs.txt"));
         Host.LoadScene(args.Length > 0 ? args[0] : "SceneSplash");
         string line;
-        while (!Host.QuitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit") Command(line);
+        while (!Host.QuitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
+        {
+            try { Command(line); }
+            catch (Exception e) { Console.WriteLine("Cannot run '" + line + "': " + e.Message); }
+        }
     }
 
     public static void Setup()
