@@ -17,7 +17,7 @@ public abstract class GameTest
         Store.AnswerPaidForTest(false);
     }
 
-    // Runs the commands and returns what the program printed meanwhile.
+    // Runs the commands and returns what the program printed meanwhile; the game's code must throw nothing.
     protected static string Run(params string[] commands)
     {
         TextWriter before = Console.Out;
@@ -25,6 +25,7 @@ public abstract class GameTest
         Console.SetOut(output);
         try { foreach (string command in commands) Game.Command(command); }
         finally { Console.SetOut(before); }
+        Assert.DoesNotContain("Exception", output.ToString());
         return output.ToString();
     }
 
