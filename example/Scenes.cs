@@ -186,12 +186,11 @@ public static class Scenes
         return manager;
     }
 
-    static DestinationZone Zone(string name, Destination destination, Vector3 at)
+    static void Zone(string name, Destination destination, Vector3 at)
     {
         DestinationZone zone = Solid(name, at, "Destination").AddComponent<DestinationZone>();
         zone.destiName = destination;
         zone.unloadPoint = Obj("UnloadPoint", zone.gameObject, at: new Vector3(4f, 0f, 0f)).transform;
-        return zone;
     }
 
     static void TruckLevel()
