@@ -17,9 +17,12 @@ public class BGMManager : MonoBehaviour {
 		//LAZY SINGELTON
 		if (instance == null) {
 			instance = this;
+		} else if (instance != this) {
+			// The scene was loaded again: the first manager keeps playing, this copy goes.
+			Destroy (gameObject);
+			return;
 		}
 
-		// Every instance persists across scenes, but only the first is kept in instance.
 		DontDestroyOnLoad (this);
 		myVol = PlayerPrefs.GetFloat("PREFS_BGM_VOL", 1f);
 		SetVolume (myVol);

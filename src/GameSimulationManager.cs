@@ -236,6 +236,9 @@ MyVehicleProp myVehProp;
 		}else if(vehicleType==MyVehicleProp.VehicleType.Truck)
 		{
 			GameObject player=Instantiate(Resources.Load("Truck/PlayerTruck"+curVehID),initPosRef.transform.position,initPosRef.transform.rotation) as GameObject;
+		}else if(vehicleType==MyVehicleProp.VehicleType.Bus)
+		{
+			GameObject player=Instantiate(Resources.Load("Bus/PlayerBus"+curVehID),initPosRef.transform.position,initPosRef.transform.rotation) as GameObject;
 		}
 
 		StartCoroutine(DelayAndDo());
@@ -292,11 +295,13 @@ MyVehicleProp myVehProp;
 	IEnumerator HoldOnVeh()
 	{
 
-		// Making the body kinematic for one second stops its motion; this version does not move
-		// the vehicle.
+		// Making the body kinematic for one second stops its motion, then the vehicle goes back to
+		// the start.
 		playerVeh.GetComponent<Rigidbody>().isKinematic=true;
 		yield return new WaitForSeconds(1f);
 		playerVeh.GetComponent<Rigidbody>().isKinematic=false;
+		playerVeh.transform.position=initPosRef.transform.position;
+		playerVeh.transform.rotation=initPosRef.transform.rotation;
 	}
 
 
@@ -821,10 +826,10 @@ public void OnResetButtonClicked()
 			idleTimer=0;
 		}
 
-		// About five seconds spent at speed 2 or slower starts a reset. The timer is not cleared
-		// here, so a reset can start on every call until the vehicle moves again.
+		// About five seconds spent at speed 2 or slower starts a reset, and the timer starts over.
 		if(idleTimer > 5f)
 		{
+			idleTimer=0;
 			StartCoroutine(ResetVehiclePos());
 		}
 	}
@@ -851,7 +856,8 @@ Debug.Log("IncrementGoodsDeliveredCount");
 		goodsDeliveredCnt=goodsDeliveredCnt+1;	
 		unloadedGoods.text=goodsDeliveredCnt+"";
 
-		// After a delivery, the loaded-goods label is cleared but goodsLoadedCnt keeps its value.
+		// After a delivery, the loaded-goods count and its label are cleared.
+		goodsLoadedCnt=0;
 		labelPassengersDropped.text="0";
 	}
 

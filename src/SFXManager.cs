@@ -12,6 +12,9 @@ public class SFXManager : MonoBehaviour {
 		//LAZY SINGELTON
 		if (instance == null) {
 			instance = this;
+		} else if (instance != this) {
+			Destroy (gameObject);
+			return;
 		}
 
 		DontDestroyOnLoad (this);

@@ -97,6 +97,8 @@ public class SimGarageManager : MonoBehaviour {
 			playerVeh = Instantiate (Resources.Load ("Taxi/PlayerTaxi"+curVehId)) as GameObject;
 		} else if (vehicleType == MyVehicleProp.VehicleType.Truck) {
 			playerVeh = Instantiate (Resources.Load ("Truck/PlayerTruck"+curVehId)) as GameObject;
+		} else if (vehicleType == MyVehicleProp.VehicleType.Bus) {
+			playerVeh = Instantiate (Resources.Load ("Bus/PlayerBus"+curVehId)) as GameObject;
 		} 
 		playerVeh.transform.position = playerVehRef.transform.position;
 		playerVeh.transform.localRotation = playerVehRef.transform.rotation;
@@ -164,6 +166,8 @@ public class SimGarageManager : MonoBehaviour {
 			playerVeh = Instantiate (Resources.Load ("Taxi/PlayerTaxi"+currentVehId)) as GameObject;
 		} else if (vehicleType == MyVehicleProp.VehicleType.Truck) {
 			playerVeh = Instantiate (Resources.Load ("Truck/PlayerTruck"+currentVehId)) as GameObject;
+		} else if (vehicleType == MyVehicleProp.VehicleType.Bus) {
+			playerVeh = Instantiate (Resources.Load ("Bus/PlayerBus"+currentVehId)) as GameObject;
 		} 
 		playerVeh.transform.position = playerVehRef.transform.position;
 		playerVeh.transform.rotation = playerVehRef.transform.rotation;
@@ -196,6 +200,8 @@ public class SimGarageManager : MonoBehaviour {
 			playerVeh = Instantiate (Resources.Load ("Taxi/PlayerTaxi"+currentVehId)) as GameObject;
 		} else if (vehicleType == MyVehicleProp.VehicleType.Truck) {
 			playerVeh = Instantiate (Resources.Load ("Truck/PlayerTruck"+currentVehId)) as GameObject;
+		} else if (vehicleType == MyVehicleProp.VehicleType.Bus) {
+			playerVeh = Instantiate (Resources.Load ("Bus/PlayerBus"+currentVehId)) as GameObject;
 		} 
 		playerVeh.transform.position = playerVehRef.transform.position;
 		playerVeh.transform.rotation = playerVehRef.transform.rotation;

@@ -93,18 +93,21 @@ public class VehPassenger : MonoBehaviour {
 	//Called by
 	//IONTRIGGERENTER
 	void OnTriggerEnter(Collider col){
-		// The count is read before the tag check and decides which seat the passenger takes.
+		// The count is read before the tag check; the passenger counts as soon as it starts boarding.
 		int curPassengerCnt = passengerManager.GetPassengerCount();
-		if (col.CompareTag ("Player") ) {
+		// Until InitDelay has found the vehicle, or while boarding, a touch is ignored.
+		if (col.CompareTag ("Player") && !isGetInTriggered) {
 			if (IsPassengerVehicle())	{
 				if (curPassengerCnt < PassengerManager.maxPassengers) {
 					//Init
 					isGetInTriggered = true;
 					//Parent Disable
 					myGlow.SetActive (false);
+					//Callback PassManager
+					passengerManager.IncrementPassengerCount(this.gameObject);
 
 					//Coroutine Get In concern
-					StartCoroutine (PassengerEntry (curPassengerCnt));
+					StartCoroutine (PassengerEntry (System.Array.IndexOf (passengerManager.passengers, gameObject)));
 				}
 			} else {
 				Debug.Log ("Run Away!!!");
@@ -148,8 +151,6 @@ public class VehPassenger : MonoBehaviour {
 		transform.rotation = seatPos.rotation;
 		//Anim - idle sitting
 		myAnim.CrossFade ("auto_sit_idle");
-		//Callback PassManager
-		passengerManager.IncrementPassengerCount(this.gameObject);
 		// The vehicle stays kinematic throughout boarding so it cannot move while the passenger is
 		// placed.
 		playerPickupVeh.GetComponent<Rigidbody> ().isKinematic = false;

@@ -21,6 +21,10 @@ public class JobTests : GameTest
         Level("ORA_SceneLevel1");
         Assert.Equal("ChallengesLoop", Audio("BGM").clip.name);
         Assert.Equal(0.125f, Audio("BGM").volume);
+        Host.LoadScene("SceneSplash");
+        Run("wait 0.2");
+        Assert.Single(Object.FindObjectsOfType<BGMManager>());
+        Assert.Equal("ChallengesLoop", Audio("BGM").clip.name);
     }
 
     [Fact]
@@ -142,10 +146,10 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void PassengersTakeSeatsByCountGetDownOnlyAtTheirOwnDestinationAndPayAHundredEach()
+    public void PassengersBoardingTogetherTakeTheirOwnSeatsGetDownOnlyAtTheirOwnDestinationAndPayAHundredEach()
     {
         Level("SceneInfStage1");
-        Run("drive Passenger1", "wait 1.3", "drive Passenger2", "wait 1.3");
+        Run("drive Passenger1", "wait 0.1", "drive Passenger2", "wait 1.3");
         Assert.Equal("SP1", GameObject.Find("Passenger1").transform.parent.name);
         Assert.Equal("SP2", GameObject.Find("Passenger2").transform.parent.name);
         Assert.Equal(2, GameObject.Find("PassengerManager").GetComponent<PassengerManager>().passengerCnt);
@@ -213,14 +217,16 @@ public class JobTests : GameTest
         Assert.False(Shown("JumpCamera"));
         Assert.True(Shown("RCCCamera"));
         Run("key R", "wait 1.1");
-        Assert.Equal(Position("JumpEnd"), Position("PlayerTruck1"));
-        Run("tap OnResetButtonClicked", "wait 1.1");
+        Assert.Equal(Vector3.zero, Position("PlayerTruck1"));
+        Run("drive Wall", "tap OnResetButtonClicked", "wait 1.1");
         Assert.Equal(Vector3.zero, Position("PlayerTruck1"));
         Run("drive Wall");
         for (int i = 0; i < 250; i++) Run("tap MonitorIdleReset");
         Assert.Equal(Position("Wall"), Position("PlayerTruck1"));
-        Run("tap MonitorIdleReset", "wait 1.1");
+        for (int i = 0; i < 60; i++) Run("tap MonitorIdleReset");
         Assert.Equal(Vector3.zero, Position("PlayerTruck1"));
+        Run("drive Wall", "wait 0.1");
+        Assert.Equal(Position("Wall"), Position("PlayerTruck1"));
         GameObject manager = GameObject.Find("GameManager");
         Run("tap OnRestartButtonClicked");
         Assert.Equal("ORA_SceneLevel1", Scene);
