@@ -228,17 +228,17 @@ MyVehicleProp myVehProp;
 			// The prefab path is the type folder plus the saved vehicle ID, so a prefab must exist
 			// for every ID the player can select. The spawned object is found again later by its
 			// "Player" tag.
-			GameObject player=Instantiate(Resources.Load("Auto/PlayerAuto"+curVehID),initPosRef.transform.position,initPosRef.transform.rotation) as GameObject;
+			Instantiate(Resources.Load("Auto/PlayerAuto"+curVehID),initPosRef.transform.position,initPosRef.transform.rotation);
 		}else if(vehicleType==MyVehicleProp.VehicleType.Taxi)
 		{
-			GameObject player=Instantiate(Resources.Load("Taxi/PlayerTaxi"+curVehID),initPosRef.transform.position,initPosRef.transform.rotation) as GameObject;
+			Instantiate(Resources.Load("Taxi/PlayerTaxi"+curVehID),initPosRef.transform.position,initPosRef.transform.rotation);
 
 		}else if(vehicleType==MyVehicleProp.VehicleType.Truck)
 		{
-			GameObject player=Instantiate(Resources.Load("Truck/PlayerTruck"+curVehID),initPosRef.transform.position,initPosRef.transform.rotation) as GameObject;
+			Instantiate(Resources.Load("Truck/PlayerTruck"+curVehID),initPosRef.transform.position,initPosRef.transform.rotation);
 		}else if(vehicleType==MyVehicleProp.VehicleType.Bus)
 		{
-			GameObject player=Instantiate(Resources.Load("Bus/PlayerBus"+curVehID),initPosRef.transform.position,initPosRef.transform.rotation) as GameObject;
+			Instantiate(Resources.Load("Bus/PlayerBus"+curVehID),initPosRef.transform.position,initPosRef.transform.rotation);
 		}
 
 		StartCoroutine(DelayAndDo());
@@ -765,7 +765,7 @@ public void OnResetButtonClicked()
 		for(int i=baseCoins;i<=coinsEarned;i++)
 		{
 
-			labelResCoinsEarned.text=(i).ToString();
+			labelResCoinsEarned.text=i.ToString();
 			yield return null;
 		}
 	}

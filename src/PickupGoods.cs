@@ -69,8 +69,6 @@ public class PickupGoods : MonoBehaviour {
   {
     gameManager.GetCurrentVehicleProp().GetComponent<Rigidbody>().isKinematic = true;
     
-    Transform GoodsHolder = gameManager.GetCurrentVehicleProp().GoodsHolder;
-    
     // Goods are made kinematic before detaching so they stay at the unload point.
     EnableKinematic(true);
 

@@ -62,7 +62,6 @@ public class PickupVehicle : MonoBehaviour
 
   IEnumerator DropPassenger()
   {
-    int curPassengerCnt = passengerManager.GetPassengerCount();
     GameObject[] passengers = passengerManager.passengers;
     
     float waitTime = 0f;

@@ -221,11 +221,11 @@ public class SimGarageManager : MonoBehaviour {
 		// Only unlocked vehicles show Next; locked ones show Unlock instead, and the price is
 		// shown either way.
 		if (arrTemp [vehId-1]) {
-			vehPrice.text = curVehProp. price.ToString();
+			vehPrice.text = curVehProp.price.ToString();
 			NextButton.SetActive (true);
 			VehUnlockButton.SetActive (false);
 		} else {
-			vehPrice.text = curVehProp. price.ToString();
+			vehPrice.text = curVehProp.price.ToString();
 			NextButton.SetActive (false);
 			VehUnlockButton.SetActive (true);
 		}

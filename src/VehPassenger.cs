@@ -180,7 +180,7 @@ public class VehPassenger : MonoBehaviour {
 		playerPickupVeh.GetComponent<PickupVehicle> ().pickupCam.SetActive (false);
 		// Target comes from the vehicle at drop time, so the passenger walks toward where
 		// TargetPos was when it got out.
-		target = playerPickupVeh.transform.Find ("TargetPos").gameObject.transform;
+		target = playerPickupVeh.transform.Find ("TargetPos");
 		StartCoroutine (AutoDestroy ());
 		// Walking starts in Update after this flag is set and runs until the 3 second self
 		// destroy.
