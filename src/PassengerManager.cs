@@ -6,8 +6,7 @@ public class PassengerManager : MonoBehaviour {
   public GameObject[] passengers;
   
   void Start () {
-    // Fixed at three slots, matching maxPassengers.
-    passengers = new GameObject[3];
+    passengers = new GameObject[maxPassengers];
     for (int i = 0; i < maxPassengers; i++) {
       passengers[i] = null;
     }

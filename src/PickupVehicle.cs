@@ -70,7 +70,7 @@ public class PickupVehicle : MonoBehaviour
     // in total.
     if (passengerCount == 1) { waitTime = 0f; }
     else { waitTime = 2f; }
-    for (int i = 0; i < 3; i++) {
+    for (int i = 0; i < PassengerManager.maxPassengers; i++) {
       if (passengers[i] != null &&
           passengers[i].GetComponent<VehPassenger>().myDestination == destiZone.destiName) {
         passengers[i].GetComponent<VehPassenger>().GetDown(destiZone.destiName);
