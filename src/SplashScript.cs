@@ -50,9 +50,9 @@ public class SplashScript : MonoBehaviour
         yield return new WaitForSeconds(Delay);
 
         // Fade-outs always take about one second, whatever Delay is.
-        for (float fadeInTime = 1; fadeInTime > 0; fadeInTime -= Time.deltaTime)
+        for (float fadeOutTime = 1; fadeOutTime > 0; fadeOutTime -= Time.deltaTime)
         {
-            imgSplash1.alpha = fadeInTime;
+            imgSplash1.alpha = fadeOutTime;
             yield return null;
         }
 
@@ -76,9 +76,9 @@ public class SplashScript : MonoBehaviour
             //wait for you delay
             yield return new WaitForSeconds(Delay);
 
-            for (float fadeInTime = 1; fadeInTime > 0; fadeInTime -= Time.deltaTime)
+            for (float fadeOutTime = 1; fadeOutTime > 0; fadeOutTime -= Time.deltaTime)
             {
-                imgSplash2.alpha = fadeInTime;
+                imgSplash2.alpha = fadeOutTime;
                 yield return null;
             }
 
